@@ -1,0 +1,199 @@
+using UnityEngine;
+
+/// <summary>
+/// Drags one upper-body figure with its first finger and tilts it with a second finger, using
+/// fingerIds so each role follows only its own touch.
+/// </summary>
+public class MovePasas : MonoBehaviour
+{
+    public Sprite figureFace;
+    public GameObject btnMusicPlay;
+    Vector3 target = new Vector3();
+    public bool isMoving = false;
+    public bool isRotating = false;
+    public bool isVisible = false;
+    private Vector3 movePosition = new Vector3(0, 0, 0);
+    private Vector3 rotatePosition = new Vector3(0, 0, 0);
+    public Rigidbody2D rb;
+    public GameObject waist;
+    private HingeJoint2D waistHingeJoint2D;
+    public GameObject FigureLeft;
+    public GameObject FigureRight;
+    private MusicAndrotatePassas vanishFigure;
+    private MoveWaist1 movewaist;
+    /// <summary>
+    /// -1 means no finger holds this role; Ended and Canceled set it back to -1.
+    /// </summary>
+    private int MoveTouchId = -1;
+    private int RotateTouchId = -1;
+
+    // Use this for initialization
+    void Start()
+    {
+        target = this.transform.position;
+        rb = this.GetComponent<Rigidbody2D>();
+        movewaist = waist.GetComponent<MoveWaist1>();
+        waistHingeJoint2D = waist.GetComponent<HingeJoint2D>();
+        vanishFigure = GetComponentInParent<MusicAndrotatePassas>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Check if there is a touch
+        int i = Input.touchCount;
+        if (i > 0)
+        {
+            for (int j = 0; j < i; j++)
+            {
+                Touch touch = Input.GetTouch(j);
+
+                switch (touch.phase)
+                {
+                    // Record inital touch position.
+                    case TouchPhase.Began:
+                        // A zero direction makes this a point test at the touched world position;
+                        // the third argument goes in as a layer mask value.
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                        {
+                            // Only a hit tagged "Pasas_up" counts, so a touch on another figure on
+                            // the same layer leaves this one alone.
+                            if (hit && hit.transform.tag == "Pasas_up")
+                            {
+                                btnMusicPlay.GetComponent<CurrentFace>().SetCurrentFace(figureFace);
+                                btnMusicPlay.GetComponent<CurrentFace>().SetPasasActive();
+                                // The first finger on the figure drags it; a finger that lands
+                                // while a drag is under way becomes the tilt finger.
+                                if (!isMoving)
+                                {
+                                    MoveTouchId = touch.fingerId;
+                                    isMoving = true;
+                                    movePosition = Camera.main.ScreenToWorldPoint(touch.position);
+                                }
+                                else
+                                {
+                                    isRotating = true;
+                                    RotateTouchId = touch.fingerId;
+                                    // The waist hinge's limits and motor are off while tilting and
+                                    // come back on only when the tilt finger ends or is cancelled.
+                                    waistHingeJoint2D.useLimits = false;
+                                    waistHingeJoint2D.useMotor = false;
+                                    rotatePosition = Camera.main.ScreenToWorldPoint(touch.position);
+                                }
+                            }
+                        }
+                        break;
+                    case TouchPhase.Moved:
+
+                        // The drag finger is checked before the tilt finger, so the figure's new
+                        // position is set before any tilt in the same frame.
+                        if (MoveTouchId == touch.fingerId)
+                        {
+                            // check if figure is out of screen
+                            if (touch.position.x < Screen.width * 0.1f || touch.position.x > Screen.width * 0.9f)
+                            {
+                                FigureLeft.SetActive(false);
+                                FigureRight.SetActive(false);
+                                // Clearing these flags lets the parent MusicAndrotatePassas place
+                                // the figure again on a later tap.
+                                vanishFigure.setActive = false;
+                                vanishFigure.isVisible = false;
+                            }
+                            Vector3 vector = Camera.main.ScreenToWorldPoint(touch.position);
+                            // The z value is kept so that only the figure's x and y follow the
+                            // finger.
+                            vector.z = this.transform.position.z;
+                            this.transform.position = vector;
+                            isMoving = true;
+                        }
+                        if (RotateTouchId == touch.fingerId)
+                        {
+                            Transform tran;
+                            tran = transform.parent;
+                            // The parent's tag decides the way of the tilt: +45 degrees for the
+                            // left-facing figure and -45 for the right-facing one.
+                            if (tran.tag == "Pasas_left")
+                            {
+                                Quaternion target = Quaternion.Euler(0, 0, 45);
+                                // A Slerp factor of 1 returns the target, so the figure snaps to
+                                // the tilt at once rather than easing into it.
+                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                            }
+                            else if (tran.tag == "Pasas_right")
+                            {
+                                Quaternion target = Quaternion.Euler(0, 0, -45);
+                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                            }
+
+                        }
+
+
+                        break;
+                    case TouchPhase.Stationary:
+                        // The tilt is held here only while the drag finger rests and a tilt is
+                        // already active.
+                        if (MoveTouchId == touch.fingerId)
+                        {
+                            if (isRotating)
+                            {
+                                Transform tran;
+                                tran = transform.parent;
+                                if (tran.tag == "Pasas_left")
+                                {
+                                    Quaternion target = Quaternion.Euler(0, 0, 45);
+                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                }
+                                else if (tran.tag == "Pasas_right")
+                                {
+                                    Quaternion target = Quaternion.Euler(0, 0, -45);
+                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                }
+                            }
+                        }
+                        break;
+                    case TouchPhase.Ended:
+                        if (MoveTouchId == touch.fingerId)
+                        {
+                            isMoving = false;
+                            MoveTouchId = -1;
+                            rb.isKinematic = true;
+                            // Letting go of either finger makes the body kinematic and sets its
+                            // rotation back to upright.
+                            transform.eulerAngles = new Vector3(0, 0, 0);
+                        }
+                        if (RotateTouchId == touch.fingerId)
+                        {
+                            isRotating = false;
+                            RotateTouchId = -1;
+                            rb.isKinematic = true;
+                            transform.eulerAngles = new Vector3(0, 0, 0);
+                            waistHingeJoint2D.useLimits = true;
+                            waistHingeJoint2D.useMotor = true;
+                        }
+                        break;
+                    // Canceled is handled the same as Ended so a lost touch does not leave a
+                    // finger role set.
+                    case TouchPhase.Canceled:
+                        if (MoveTouchId == touch.fingerId)
+                        {
+                            isMoving = false;
+                            MoveTouchId = -1;
+                            rb.isKinematic = true;
+                            transform.eulerAngles = new Vector3(0, 0, 0);
+                        }
+                        if (RotateTouchId == touch.fingerId)
+                        {
+                            isRotating = false;
+                            RotateTouchId = -1;
+                            rb.isKinematic = true;
+                            transform.eulerAngles = new Vector3(0, 0, 0);
+                            waistHingeJoint2D.useLimits = true;
+                            waistHingeJoint2D.useMotor = true;
+                        }
+                        break;
+                }
+            }
+        }
+
+    }
+}
