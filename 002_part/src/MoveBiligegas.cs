@@ -31,7 +31,8 @@ public class MoveBiligegas : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	MusicAndRotateBiligegas vanishFigure;
+	// The placer, once named MusicAndRotateBiligegas, is MusicAndKopritis for every figure.
+	MusicAndKopritis vanishFigure;
 
 
 	// Use this for initialization
@@ -40,7 +41,7 @@ public class MoveBiligegas : MonoBehaviour {
 		this.rb = GetComponent<Rigidbody2D> ();
 		this.movewaist = this.waist.GetComponent<MoveWaist1> ();
 		this.waistHingeJoint2D = this.waist.GetComponent<HingeJoint2D> ();
-		this.vanishFigure=GetComponentInParent<MusicAndRotateBiligegas>();
+		this.vanishFigure=GetComponentInParent<MusicAndKopritis>();
 	}
 	
 	// Update is called once per frame

@@ -22,7 +22,8 @@ public class MoveEbraios : MonoBehaviour
     private MoveWaist1 movewaist; // reference to the waist's motion script
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    private MusicAndRotateEbraios vanishFigure;
+    // The placer, once named MusicAndRotateEbraios, is MusicAndKopritis for every figure.
+    private MusicAndKopritis vanishFigure;
 
     /// <summary>
     /// -1 means no finger is assigned. Both IDs are reset to -1 when their finger ends or is
@@ -34,12 +35,12 @@ public class MoveEbraios : MonoBehaviour
     void Start()
     {
         // Caches components once. The waist object must carry a HingeJoint2D, and an ancestor must
-        // carry MusicAndRotateEbraios, because later steps use both without checks.
+        // carry MusicAndKopritis, because later steps use both without checks.
         target = transform.position;
         rb = GetComponent<Rigidbody2D>();
         movewaist = waist.GetComponent<MoveWaist1>();
         waistHingeJoint2D = waist.GetComponent<HingeJoint2D>();
-        vanishFigure = GetComponentInParent<MusicAndRotateEbraios>();
+        vanishFigure = GetComponentInParent<MusicAndKopritis>();
     }
 
     // Update is called once per frame

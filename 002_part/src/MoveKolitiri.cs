@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Same drag-and-tilt handling, keyed to Kolitiri tags and to a MusicAndrotateKolitiri parent. Each
+/// Same drag-and-tilt handling, keyed to Kolitiri tags and to a MusicAndKopritis parent. Each
 /// finger is tracked by its fingerId.
 /// </summary>
 public class MoveKolitiri : MonoBehaviour
@@ -21,7 +21,8 @@ public class MoveKolitiri : MonoBehaviour
     private MoveWaist1 movewaist; // reference to the waist's motion script
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    private MusicAndrotateKolitiri vanishFigure;
+    // The placer, once named MusicAndrotateKolitiri, is MusicAndKopritis for every figure.
+    private MusicAndKopritis vanishFigure;
 
     /// <summary>
     /// -1 means no finger is assigned. Both IDs are reset to -1 on end or cancel, so a stale ID
@@ -32,13 +33,13 @@ public class MoveKolitiri : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // The waist needs a HingeJoint2D, and an ancestor needs MusicAndrotateKolitiri. Both are
+        // The waist needs a HingeJoint2D, and an ancestor needs MusicAndKopritis. Both are
         // used later without checks.
         target = transform.position;
         rb = GetComponent<Rigidbody2D>();
         movewaist = waist.GetComponent<MoveWaist1>();
         waistHingeJoint2D = waist.GetComponent<HingeJoint2D>();
-        vanishFigure = GetComponentInParent<MusicAndrotateKolitiri>();
+        vanishFigure = GetComponentInParent<MusicAndKopritis>();
     }
 
     // Update is called once per frame

@@ -27,14 +27,15 @@ public class MoveMirigkikos : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	private MusicAndRotateMirigkikos vanishFigure;
+	// The placer, once named MusicAndRotateMirigkikos, is MusicAndKopritis for every figure.
+	private MusicAndKopritis vanishFigure;
 
 	void Start(){
 		target = transform.position;
 		rb = GetComponent<Rigidbody2D> ();
 		movewaist = waist.GetComponent<MoveWaist1> ();
 		waistHingeJoint2D = waist.GetComponent<HingeJoint2D> ();
-		vanishFigure = GetComponentInParent<MusicAndRotateMirigkikos> ();
+		vanishFigure = GetComponentInParent<MusicAndKopritis> ();
 
 	}
 

@@ -19,7 +19,8 @@ public class MoveMorfonios : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	private MusicAndRotateMorfonios1 vanishFigure;
+	// The placer, once named MusicAndRotateMorfonios1, is MusicAndKopritis for every figure.
+	private MusicAndKopritis vanishFigure;
 
 	/// <summary>
 	/// Caches the waist hinge and the parent scene component that the edge-hide flags are written
@@ -30,7 +31,7 @@ public class MoveMorfonios : MonoBehaviour {
 		rb = GetComponent<Rigidbody2D> ();
 		movewaist = waist.GetComponent<MoveWaist1> ();
 		waistHingeJoint2D = waist.GetComponent<HingeJoint2D> ();
-		vanishFigure = GetComponentInParent<MusicAndRotateMorfonios1> ();
+		vanishFigure = GetComponentInParent<MusicAndKopritis> ();
 
 	}
 

@@ -23,7 +23,8 @@ public class MoveMparmpaGiorgos : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	private MusicAndrotateMparmpaGiorgos vanishFigure;
+	// The placer, once named MusicAndrotateMparmpaGiorgos, is MusicAndKopritis for every figure.
+	private MusicAndKopritis vanishFigure;
 
 	void Start(){
 		// The target starts at the current position so that nothing jumps before the first move.
@@ -31,7 +32,7 @@ public class MoveMparmpaGiorgos : MonoBehaviour {
 		rb = GetComponent<Rigidbody2D> ();
 		movewaist = waist.GetComponent<MoveWaist1> ();
 		waistHingeJoint2D = waist.GetComponent<HingeJoint2D> ();
-		vanishFigure = GetComponentInParent<MusicAndrotateMparmpaGiorgos> ();
+		vanishFigure = GetComponentInParent<MusicAndKopritis> ();
 
 	}
 

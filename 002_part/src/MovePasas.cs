@@ -19,7 +19,8 @@ public class MovePasas : MonoBehaviour
     private HingeJoint2D waistHingeJoint2D;
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    private MusicAndrotatePassas vanishFigure;
+    // The placer, once named MusicAndrotatePassas, is MusicAndKopritis for every figure.
+    private MusicAndKopritis vanishFigure;
     private MoveWaist1 movewaist;
     /// <summary>
     /// -1 means no finger holds this role; Ended and Canceled set it back to -1.
@@ -34,7 +35,7 @@ public class MovePasas : MonoBehaviour
         rb = this.GetComponent<Rigidbody2D>();
         movewaist = waist.GetComponent<MoveWaist1>();
         waistHingeJoint2D = waist.GetComponent<HingeJoint2D>();
-        vanishFigure = GetComponentInParent<MusicAndrotatePassas>();
+        vanishFigure = GetComponentInParent<MusicAndKopritis>();
     }
 
     // Update is called once per frame
@@ -94,7 +95,7 @@ public class MovePasas : MonoBehaviour
                             {
                                 FigureLeft.SetActive(false);
                                 FigureRight.SetActive(false);
-                                // Clearing these flags lets the parent MusicAndrotatePassas place
+                                // Clearing these flags lets the parent MusicAndKopritis place
                                 // the figure again on a later tap.
                                 vanishFigure.setActive = false;
                                 vanishFigure.isVisible = false;

@@ -18,7 +18,8 @@ public class MoveXanoumisa : MonoBehaviour
     private HingeJoint2D waistHingeJoint2D;
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    private MusicAndRotateXanoumisa vanishFigure;
+    // The placer, once named MusicAndRotateXanoumisa, is MusicAndKopritis for every figure.
+    private MusicAndKopritis vanishFigure;
     private MoveWaist1 movewaist;
     /// <summary>
     /// -1 means no finger holds this role; Ended and Canceled set it back to -1.
@@ -33,7 +34,7 @@ public class MoveXanoumisa : MonoBehaviour
         rb = this.GetComponent<Rigidbody2D>();
         movewaist = waist.GetComponent<MoveWaist1>();
         waistHingeJoint2D = waist.GetComponent<HingeJoint2D>();
-        vanishFigure = GetComponentInParent<MusicAndRotateXanoumisa>();
+        vanishFigure = GetComponentInParent<MusicAndKopritis>();
     }
 
     // Update is called once per frame
@@ -90,7 +91,7 @@ public class MoveXanoumisa : MonoBehaviour
                             {
                                 FigureLeft.SetActive(false);
                                 FigureRight.SetActive(false);
-                                // Clearing these flags lets MusicAndRotateXanoumisa place the
+                                // Clearing these flags lets MusicAndKopritis place the
                                 // figure again on a later tap.
                                 vanishFigure.setActive = false;
                                 vanishFigure.isVisible = false;

@@ -19,7 +19,8 @@ public class MoveXatziabatis : MonoBehaviour
     private MoveWaist1 movewaist;
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    private MusicAndRotateXatziabatis vanishFigure;
+    // The placer, once named MusicAndRotateXatziabatis, is MusicAndKopritis for every figure.
+    private MusicAndKopritis vanishFigure;
     /// <summary>
     /// -1 means no finger holds this role; Ended and Canceled set it back to -1.
     /// </summary>
@@ -33,7 +34,7 @@ public class MoveXatziabatis : MonoBehaviour
         rb = this.GetComponent<Rigidbody2D>();
         movewaist = waist.GetComponent<MoveWaist1>();
         waistHingeJoint2D = waist.GetComponent<HingeJoint2D>();
-        vanishFigure = GetComponentInParent<MusicAndRotateXatziabatis>();
+        vanishFigure = GetComponentInParent<MusicAndKopritis>();
     }
 
     // Update is called once per frame
@@ -90,7 +91,7 @@ public class MoveXatziabatis : MonoBehaviour
                             {
                                 FigureLeft.SetActive(false);
                                 FigureRight.SetActive(false);
-                                // Clearing these flags lets MusicAndRotateXatziabatis place the
+                                // Clearing these flags lets MusicAndKopritis place the
                                 // figure again on a later tap.
                                 vanishFigure.setActive = false;
                                 vanishFigure.isVisible = false;
