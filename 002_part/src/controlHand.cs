@@ -103,17 +103,23 @@ public class controlHand : MonoBehaviour
                     // If the finger is removed from the screen, it is in the phase of ending the touch
                     case TouchPhase.Ended:
                         print("Touch index " + touch.fingerId + " ended at position " + touch.position);
-                        // This releases the hand for any finger that lifts, not only the one
-                        // holding it.
-                        isMoving = false;
-                        touchId = -1;
+                        // Only the finger holding the hand releases it; another finger lifting
+                        // elsewhere leaves it held.
+                        if (touchId == touch.fingerId)
+                        {
+                            isMoving = false;
+                            touchId = -1;
+                        }
                         break;
                         // If the touch is canceled on the system side, Log the data
                     case TouchPhase.Canceled:
                         // Indicates that the system canceled tracking of the touch. This can happen if the device is put to the user’s face or if the device has too many touches on the touchscreen.
                         print("Touch index " + touch.fingerId + " cancelled");
-                        isMoving = false;
-                        touchId = -1;
+                        if (touchId == touch.fingerId)
+                        {
+                            isMoving = false;
+                            touchId = -1;
+                        }
                         break;
                 }
             }

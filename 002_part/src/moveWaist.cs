@@ -120,7 +120,7 @@ public class moveWaist : MonoBehaviour
 
                     case TouchPhase.Ended:
                         print("Touch index " + touch.fingerId + " ended at position " + touch.position);
-                        // Unlike the hand, the bend is released only when the finger that started
+                        // As with the hand, the bend is released only when the finger that started
                         // it lifts.
                         if (BendOverTouchId == touch.fingerId)
                         {
