@@ -29,6 +29,7 @@ namespace com.telrato.unity.android
                 Debug.Log("RORAudioPlugin: pick cancelled");
                 return;
             }
+            Log("picked");
             GameObject.Find(gameObjectName)?.SendMessage("CallFromJS", track);
         }
 

@@ -3,6 +3,7 @@
 // is no physics, rendering or sound device; the math that the scripts lean on is real.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -78,6 +79,11 @@ namespace UnityEngine
                 if (component is T found) return found;
             }
             return null;
+        }
+
+        public T[] GetComponents<T>() where T : class
+        {
+            return components.OfType<T>().ToArray();
         }
 
         /// <summary>
@@ -212,7 +218,7 @@ namespace UnityEngine
 
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
 
-        public override string ToString() => $"({x:F1}, {y:F1})";
+        public override string ToString() => FormattableString.Invariant($"({x:F1}, {y:F1})");
     }
 
     public struct Vector3
@@ -243,7 +249,7 @@ namespace UnityEngine
 
         public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
 
-        public override string ToString() => $"({x:F2}, {y:F2}, {z:F2})";
+        public override string ToString() => FormattableString.Invariant($"({x:F2}, {y:F2}, {z:F2})");
     }
 
     public struct Quaternion
@@ -331,7 +337,7 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public override string ToString() => $"(x:{x:F3}, y:{y:F3}, width:{width:F3}, height:{height:F3})";
+        public override string ToString() => FormattableString.Invariant($"(x:{x:F3}, y:{y:F3}, width:{width:F3}, height:{height:F3})");
     }
 
     public struct Color
@@ -349,7 +355,7 @@ namespace UnityEngine
         public static Color blue => new Color(0, 0, 1, 1);
         public static Color black => new Color(0, 0, 0, 1);
 
-        public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
+        public override string ToString() => FormattableString.Invariant($"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})");
     }
 
     public class Sprite : Object
@@ -589,7 +595,7 @@ namespace UnityEngine
         /// <summary>
         /// One frame with the given touches: on the scripts of active objects, in the order the
         /// objects were made, Start once before a script's first Update, then Update. A script
-        /// whose object is switched on during the frame starts in the next one.
+        /// whose object is switched on during the frame runs from the next one.
         /// </summary>
         public static void RunFrame(params Touch[] touches)
         {
@@ -597,7 +603,7 @@ namespace UnityEngine
             List<Component> scripts = new List<Component>();
             foreach (GameObject gameObject in GameObject.all.ToArray())
             {
-                scripts.AddRange(gameObject.components.FindAll(component => component is MonoBehaviour));
+                scripts.AddRange(gameObject.components.FindAll(component => component is MonoBehaviour && gameObject.activeInHierarchy));
             }
             foreach (Component script in scripts)
             {
