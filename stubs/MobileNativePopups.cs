@@ -31,7 +31,7 @@ namespace TheNextFlow.UnityPlugins
         public static bool Press(string button)
         {
             Action action = button == acceptButton ? acceptAction : button == cancelButton ? cancelAction : null;
-            if (button == null || action == null) return false;
+            if (action == null) return false;
             acceptButton = cancelButton = null;
             acceptAction = cancelAction = null;
             action();

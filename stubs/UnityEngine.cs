@@ -50,8 +50,6 @@ namespace UnityEngine
             all.Add(this);
         }
 
-        public bool activeSelf => active;
-
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public void SetActive(bool value)
@@ -119,11 +117,7 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
 
-        public string tag
-        {
-            get => gameObject.tag;
-            set => gameObject.tag = value;
-        }
+        public string tag => gameObject.tag;
 
         public T GetComponent<T>() where T : class
         {
@@ -491,7 +485,7 @@ namespace UnityEngine
         static readonly string[] layers = { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null,
             "karagiozi_body", "karagiozi_down", "karagiozis_hand" };
 
-        public static int NameToLayer(string layerName) => layerName == null ? -1 : Array.IndexOf(layers, layerName);
+        public static int NameToLayer(string layerName) => Array.IndexOf(layers, layerName);
     }
 
     /// <summary>
