@@ -189,7 +189,7 @@ public class StageTests
     }
 
     [Fact]
-    public void RestingOnTheWaistBendsForwardAndDraggingTheOtherWaistMovesItHalfAUnit()
+    public void RestingOnTheWaistBendsForwardAndDraggingTheOtherWaistMovesItHalfAUnitFromWhereItStood()
     {
         Stage stage = Ready();
         Play(stage, "send Karagiozis clickOnKaragiozis", Tap(1500, 756), "touch 0 Began 1500 583", "frame",
@@ -202,10 +202,12 @@ public class StageTests
         At("Karagiozis left waist", 5, 0.4f);
         At("Karagiozis left hand", 6.2f, 2.2f);
 
-        Play(stage, "send Karagiozis clickOnKaragiozis", "touch 0 Began 1500 583", "frame", "touch 0 Moved 1716 583", "frame");
-        At("Karagiozis right waist", 5.5f, 0.4f);
-        Play(stage, "touch 0 Ended 1716 583", "frame");
-        At("Karagiozis right waist", 5, 0.4f);
+        Play(stage, "send Karagiozis clickOnKaragiozis", "touch 0 Began 1500 756", "frame", "touch 0 Moved 1284 756", "frame",
+            "touch 0 Ended 1284 756", "frame", "touch 0 Began 1284 583", "frame", "touch 0 Moved 1500 583", "frame");
+        At("Karagiozis right waist", 3.5f, 0.4f);
+        Play(stage, "touch 0 Ended 1500 583", "frame");
+        At("Karagiozis right up", 3, 2);
+        At("Karagiozis right waist", 3, 0.4f);
     }
 
     [Fact]

@@ -43,8 +43,8 @@ public class moveWaist : MonoBehaviour
         startPosition = this.transform.position;
         lastPosition = this.transform.position;
         KaragiozisUpBodyPosition = KaragiozisUpBody.transform.position;
-        // This is the upper body's starting pose, which is restored when the bending finger lifts
-        // or is cancelled.
+        // The positions are taken again when a bend begins; those are restored when the bending
+        // finger lifts or is cancelled.
         KaragiozisUpRotate = KaragiozisUpBody.transform.eulerAngles;
 
         offsetVector = KaragiozisUpBody.transform.position - startPosition;
@@ -73,6 +73,8 @@ public class moveWaist : MonoBehaviour
                         if (hit && hit.transform.tag == "karagiozis_down")
                         {
                             BendOverTouchId = touch.fingerId;
+                            startPosition = this.transform.position;
+                            KaragiozisUpBodyPosition = KaragiozisUpBody.transform.position;
                             // While bending, physics drives the upper body's rigidbody, and the
                             // waist's rigidbody is made kinematic so the waist follows only the
                             // finger.
