@@ -234,7 +234,7 @@ public class StageTests
     {
         string track = WriteTrack();
         Stage stage = Ready();
-        Play(stage, "send Kopritis clickOnFigure", Tap(420, 324), Tap(420, 324));
+        Assert.DoesNotContain("Exception", Play(stage, "send Kopritis clickOnFigure", Tap(420, 324), Tap(420, 324)));
 
         Assert.Contains("picked at 0 of 0 ms: " + track, Play(stage, "pick " + track, "send MusicButton playMusic"));
         string played = Play(stage, "send MusicButton playMusic");
@@ -242,9 +242,12 @@ public class StageTests
         Assert.Contains("started at 0 of 500 ms", played);
         Assert.Contains("stopped", Play(stage, "send MusicButton DeleteMusic"));
 
-        Assert.Contains("pick cancelled", Play(stage, "send MusicButton playMusic"));
+        string pickedAgain = Play(stage, "send MusicButton playMusic");
+        Assert.Contains("released at 0 of 500 ms: " + track, pickedAgain);
+        Assert.Contains("pick cancelled", pickedAgain);
         Assert.Equal("", Play(stage, "send MusicButton playMusic"));
         Assert.Contains("picked", Play(stage, "pick " + track, "send MusicButton playMusic"));
+        Assert.Contains("released at 0 of 0 ms: " + track, Printed(stage.Close));
     }
 
     [Fact]
@@ -303,6 +306,7 @@ public class StageTests
 
         Play(stage, Tap(1500, 756));
         Assert.Equal("Pasas", Script<Image>("MusicButton").sprite.name);
+        Assert.Equal("", Play(stage, "send MusicButton DeleteMusic"));
         Assert.Contains("pick cancelled", Play(stage, "send MusicButton playMusic"));
 
         Play(stage, "send MusicButton DeactivateAllFigures");

@@ -15,6 +15,8 @@ public class AudioPlugin : MonoBehaviour {
 	public void Init(Action<string> cb = null) {
 		callback = cb;
 
+		// A new pick replaces the native player of the last one, so that one is released first.
+		if (androidPlugin != null) androidPlugin.Call ("release");
 		androidPlugin = new AndroidJavaObject ("com.telrato.unity.android.RORAudioPlugin");
 		// The string is the game object name, so this component's object must be named
 		// AudioPlugin.
@@ -26,13 +28,16 @@ public class AudioPlugin : MonoBehaviour {
 	}
 	/// <summary>
 	/// Unity also calls a method named Start on its own once the component is enabled, not only
-	/// when the caller does.
+	/// when the caller does; before Init there is nothing to start.
 	/// </summary>
 	public void Start() {
+		if (androidPlugin == null) return;
 		androidPlugin.Call ("start");
 	}
 	
 	public void Stop() {
+		// Before Init there is no player to stop.
+		if (androidPlugin == null) return;
 		androidPlugin.Call ("stop");
 	}
 	public void Pause() {

@@ -46,20 +46,21 @@ public class CurrentFace : MonoBehaviour {
 
 	/// <summary>
 	/// Each character has a separate plugin, so loading one character's music never touches
-	/// another's.
+	/// another's. They are added to this object in Start, as a MonoBehaviour must be, so that
+	/// Unity releases their players in OnDestroy.
 	/// </summary>
-	AudioPlugin karagiozisPlugin = new AudioPlugin();
-	AudioPlugin XatziabatisPlugin = new AudioPlugin();
-	AudioPlugin MorfoniosPlugin = new AudioPlugin();
-	AudioPlugin KolitiriPlugin = new AudioPlugin();
-	AudioPlugin MirigkokosPlugin = new AudioPlugin();
-	AudioPlugin XanoumisaPlugin = new AudioPlugin();
-	AudioPlugin KopritisPlugin = new AudioPlugin();
-	AudioPlugin PasasPlugin = new AudioPlugin();
-	AudioPlugin MpeisPlugin = new AudioPlugin();
-	AudioPlugin EbraiosPlugin = new AudioPlugin();
-	AudioPlugin BeligkekasPlugin = new AudioPlugin();
-	AudioPlugin MparmpaGiorgosPlugin = new AudioPlugin();
+	AudioPlugin karagiozisPlugin;
+	AudioPlugin XatziabatisPlugin;
+	AudioPlugin MorfoniosPlugin;
+	AudioPlugin KolitiriPlugin;
+	AudioPlugin MirigkokosPlugin;
+	AudioPlugin XanoumisaPlugin;
+	AudioPlugin KopritisPlugin;
+	AudioPlugin PasasPlugin;
+	AudioPlugin MpeisPlugin;
+	AudioPlugin EbraiosPlugin;
+	AudioPlugin BeligkekasPlugin;
+	AudioPlugin MparmpaGiorgosPlugin;
 
 
 
@@ -545,6 +546,18 @@ public class CurrentFace : MonoBehaviour {
 
 		imageComponent = GetComponent<Image> ();
 		imageComponent.sprite = null;
+		karagiozisPlugin = gameObject.AddComponent<AudioPlugin> ();
+		XatziabatisPlugin = gameObject.AddComponent<AudioPlugin> ();
+		MorfoniosPlugin = gameObject.AddComponent<AudioPlugin> ();
+		KolitiriPlugin = gameObject.AddComponent<AudioPlugin> ();
+		MirigkokosPlugin = gameObject.AddComponent<AudioPlugin> ();
+		XanoumisaPlugin = gameObject.AddComponent<AudioPlugin> ();
+		KopritisPlugin = gameObject.AddComponent<AudioPlugin> ();
+		PasasPlugin = gameObject.AddComponent<AudioPlugin> ();
+		MpeisPlugin = gameObject.AddComponent<AudioPlugin> ();
+		EbraiosPlugin = gameObject.AddComponent<AudioPlugin> ();
+		BeligkekasPlugin = gameObject.AddComponent<AudioPlugin> ();
+		MparmpaGiorgosPlugin = gameObject.AddComponent<AudioPlugin> ();
 	}
 	
 	/// <summary>

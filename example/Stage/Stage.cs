@@ -29,6 +29,16 @@ public class Stage
         {
             stage.Run(line);
         }
+        stage.Close();
+    }
+
+    /// <summary>
+    /// What Unity does when the game ends: destroys the scene's objects, which runs their scripts'
+    /// OnDestroy.
+    /// </summary>
+    public void Close()
+    {
+        foreach (GameObject root in objects.Values) UnityEngine.Object.Destroy(root);
     }
 
     public Stage(int width, int height)
