@@ -41,6 +41,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         bool active = true;
         public string tag = "Untagged";
+        public int layer;
         public Transform transform { get; }
 
         public GameObject(string name)
@@ -313,6 +314,8 @@ namespace UnityEngine
 
     public static class Mathf
     {
+        public const float Infinity = float.PositiveInfinity;
+
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
     }
 
@@ -459,15 +462,16 @@ namespace UnityEngine
     {
         /// <summary>
         /// The scripts always cast with direction zero, a point test: the hit is the first active
-        /// object, in the order made, whose box collider holds the point.
+        /// object, in the order made, on a layer of the mask, whose box collider holds the point.
         /// </summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             foreach (GameObject gameObject in GameObject.all)
             {
                 BoxCollider2D box = gameObject.GetComponent<BoxCollider2D>();
                 Vector3 centre = gameObject.transform.position;
-                if (box != null && gameObject.activeInHierarchy && Math.Abs(origin.x - centre.x) <= box.size.x / 2
+                if (box != null && gameObject.activeInHierarchy && (layerMask & 1 << gameObject.layer) != 0
+                    && Math.Abs(origin.x - centre.x) <= box.size.x / 2
                     && Math.Abs(origin.y - centre.y) <= box.size.y / 2)
                 {
                     return new RaycastHit2D(gameObject.transform);

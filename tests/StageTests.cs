@@ -179,6 +179,28 @@ public class StageTests
         At("Xanoumisa left up", 5, 2);
     }
 
+    [Theory]
+    [InlineData("Mpeis")]
+    [InlineData("Biligegas")]
+    [InlineData("Ebraios")]
+    [InlineData("Kolitiri")]
+    [InlineData("Kopritis")]
+    [InlineData("Mirigkikos")]
+    [InlineData("Morfonios")]
+    [InlineData("MparmpaGiorgos")]
+    [InlineData("Pasas")]
+    [InlineData("Xanoumisa")]
+    [InlineData("Xatziabatis")]
+    public void KaragiozisHandIsNoFigureBodySoATapOnItPlacesAndAFingerThereDrags(string figure)
+    {
+        Stage stage = Ready();
+        Play(stage, "send Karagiozis clickOnKaragiozis", Tap(420, 324), $"send {figure} clickOnFigure", Tap(550, 346));
+        At(figure + " right up", -3.7963f, -1.7963f);
+
+        Play(stage, "touch 0 Began 550 346", "frame", "touch 0 Moved 744 540", "frame");
+        At(figure + " right up", -2, 0);
+    }
+
     [Fact]
     public void LeftTiltIsPlusFortyFive()
     {

@@ -67,7 +67,7 @@ public class MoveAndRotateMpei : MonoBehaviour {
 				TouchPhase phase = touch.phase;
 				switch (phase) {
 				case TouchPhase.Began:
-					RaycastHit2D hit2D = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, (float)LayerMask.NameToLayer("karagiozi_body"));
+					RaycastHit2D hit2D = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
 
 					Vector3   touchPoint= Camera.main.ScreenToWorldPoint (touch.position);
 					// Placement happens only when the tap misses the body layer and the figure is

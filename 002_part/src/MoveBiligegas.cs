@@ -56,7 +56,7 @@ public class MoveBiligegas : MonoBehaviour {
 				TouchPhase phase = touch.phase;
 				switch (phase) {
 				case TouchPhase.Began:
-					RaycastHit2D hit2D = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, (float)LayerMask.NameToLayer("karagiozi_body"));
+					RaycastHit2D hit2D = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
 
 					// Touching a part tagged Biligegas_up selects this character on the music
 					// button. A second finger while moving frees the waist hinge, so rotating is

@@ -64,7 +64,7 @@ public class MoveEbraios : MonoBehaviour
                     case TouchPhase.Began:
                         // The ray has zero direction, so it tests only the point under the finger,
                         // converted from screen to world space.
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
                         // Only a touch on the object tagged Ebraios_up takes over the music button
                         // or starts a drag or tilt. Touches elsewhere are ignored.
                         if (hit && hit.transform.tag == "Ebraios_up")

@@ -60,7 +60,7 @@ public class MoveKaragiozi : MonoBehaviour
                     case TouchPhase.Began:
                         // The ray has zero direction, so it tests only the point under the finger
                         // in world space.
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
                         // Only a hit on karagiozis_up selects this figure for the music button and
                         // starts a drag or tilt.
                         if (hit && hit.transform.tag == "karagiozis_up")

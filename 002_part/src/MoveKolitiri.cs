@@ -61,7 +61,7 @@ public class MoveKolitiri : MonoBehaviour
                     case TouchPhase.Began:
                         // The ray has zero direction, so it is a point test at the finger's world
                         // position.
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
                         // Only Kolitiri_up hits select this figure and start a drag or tilt.
                         if (hit && hit.transform.tag == "Kolitiri_up")
                         {

@@ -60,7 +60,7 @@ public class MoveKopritis : MonoBehaviour
                     case TouchPhase.Began:
                         // The ray has zero direction, so it checks only the point under the finger
                         // in world space.
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
                         // Only Kopritis_up hits select this figure for the music button and begin
                         // a drag or tilt.
                         if (hit && hit.transform.tag == "Kopritis_up")

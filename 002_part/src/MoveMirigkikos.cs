@@ -48,7 +48,7 @@ public class MoveMirigkikos : MonoBehaviour {
 				case TouchPhase.Began:
 					// The ray has zero length, so it acts as a point test at the touch's world
 					// position.
-					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
 					// Only the upper-body collider tagged for this puppet starts a drag. Every
 					// hit, even a second finger, also sets the music button's face and active
 					// figure.

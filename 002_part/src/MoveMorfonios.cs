@@ -44,7 +44,7 @@ public class MoveMorfonios : MonoBehaviour {
 				Touch t = Input.GetTouch(j);
 				switch (t.phase) {
 				case TouchPhase.Began:
-					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
 					// A zero-length ray works as a point test. Only the collider tagged
 					// Morfonios_up reacts, and any hit makes this puppet the music button's active
 					// face.

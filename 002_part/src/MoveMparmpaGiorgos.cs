@@ -43,7 +43,7 @@ public class MoveMparmpaGiorgos : MonoBehaviour {
 				Touch t = Input.GetTouch(j);
 				switch (t.phase) {
 				case TouchPhase.Began:
-					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
 					// The test is a point test through a zero-length ray. Only the collider tagged
 					// MparmpaGiorgos_up responds, and every hit updates the music button's face
 					// and active figure.

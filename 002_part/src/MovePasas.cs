@@ -54,8 +54,8 @@ public class MovePasas : MonoBehaviour
                     // Record inital touch position.
                     case TouchPhase.Began:
                         // A zero direction makes this a point test at the touched world position;
-                        // the third argument goes in as a layer mask value.
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                        // the layer mask keeps it to the figure bodies.
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
                         {
                             // Only a hit tagged "Pasas_up" counts, so a touch on another figure on
                             // the same layer leaves this one alone.

@@ -58,7 +58,7 @@ public class MoveWaist1 : MonoBehaviour
                         print("New touch detected at position " + touch.position + " , index " + touch.fingerId);
                         // Point test for the lower body; only a hit tagged "karagiozis_down"
                         // starts a bend.
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_down"));
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_down"));
                         {
                             if (hit && hit.transform.tag == "karagiozis_down")
                             {

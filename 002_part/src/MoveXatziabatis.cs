@@ -52,9 +52,9 @@ public class MoveXatziabatis : MonoBehaviour
                 {
                     // Record inital touch position.
                     case TouchPhase.Began:
-                        // A zero direction makes this a point test at the touch; the third
-                        // argument goes in as a layer mask value.
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                        // A zero direction makes this a point test at the touch; the layer mask
+                        // keeps it to the figure bodies.
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
                         {
                             // Only a hit on this figure's own tag counts, so other figures on the
                             // same layer ignore the touch.

@@ -70,7 +70,7 @@ public class MusicAndKopritis : MonoBehaviour
                         // Record inital touch position.
 
                         case TouchPhase.Began:
-                            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_body"));
+                            RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
                             Vector3 vecPosition = Camera.main.ScreenToWorldPoint(touch.position);
 
                             // A tap places the figure only when it is off stage and the tap misses

@@ -54,7 +54,7 @@ public class controlHand : MonoBehaviour
                 {
                     case TouchPhase.Began:
                         print("New touch detected at position " + touch.position + " , index " + touch.fingerId);
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozis_hand"));
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozis_hand"));
 
                         if (hit && hit.transform.tag == "karagiozis_hand")
                         {

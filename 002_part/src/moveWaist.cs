@@ -68,7 +68,7 @@ public class moveWaist : MonoBehaviour
                     case TouchPhase.Began:
                         print("New touch detected at position " + touch.position + " , index " + touch.fingerId);
 
-                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, LayerMask.NameToLayer("karagiozi_down"));
+                        RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_down"));
 
                         if (hit && hit.transform.tag == "karagiozis_down")
                         {

@@ -73,7 +73,8 @@ public class Stage
     /// <summary>
     /// The root carries the placer; under it a left- and a right-facing version, each holding the
     /// upper body with the mover and, under that, the waist. Karagiozis's waist bends him (forward
-    /// on the left version, by dragging on the right one), and he holds a hand on a rod.
+    /// on the left version, by dragging on the right one), and he holds a hand on a rod. Each part
+    /// that takes touches has the layer that its script casts for.
     /// </summary>
     void Figure(string name, Type placerType, Type moverType, GameObject button)
     {
@@ -94,6 +95,7 @@ public class Stage
             GameObject up = Make(name + " " + side + " up", facings[i].transform, prefix + "_up", Vector3.zero);
             up.AddComponent<Rigidbody2D>();
             up.AddComponent<BoxCollider2D>().size = new Vector2(1, 2);
+            up.layer = LayerMask.NameToLayer("karagiozi_body");
             GameObject waist = Make(name + " " + side + " waist", up.transform, karagiozis ? "karagiozis_down" : "Untagged", new Vector3(0, -1.6f, 0));
             waist.AddComponent<Rigidbody2D>();
             HingeJoint2D hinge = waist.AddComponent<HingeJoint2D>();
@@ -105,8 +107,10 @@ public class Stage
             if (karagiozis)
             {
                 waist.AddComponent<BoxCollider2D>();
+                waist.layer = LayerMask.NameToLayer("karagiozi_down");
                 GameObject hand = Make(name + " " + side + " hand", up.transform, "karagiozis_hand", new Vector3(1.2f, 0.2f, 0));
                 hand.AddComponent<BoxCollider2D>().size = new Vector2(0.6f, 0.6f);
+                hand.layer = LayerMask.NameToLayer("karagiozis_hand");
                 Set(hand.AddComponent<controlHand>(), "KaragiozisUpBody", up.transform);
                 hand.AddComponent<LineRenderer>();
                 hand.AddComponent<LineRenderScript>();
