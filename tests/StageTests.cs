@@ -177,6 +177,12 @@ public class StageTests
 
         Play(stage, "touch 0 Ended 100 540", "frame", "send Xanoumisa clickOnFigure", Tap(1500, 756));
         At("Xanoumisa left up", 5, 2);
+
+        Play(stage, "send Karagiozis clickOnKaragiozis", Tap(420, 324), "touch 0 Began 420 324", "frame", "touch 0 Moved 100 324",
+            "frame", "touch 0 Ended 100 324", "frame", "send Karagiozis clickOnKaragiozis", Tap(1284, 324),
+            "send Karagiozis clickOnKaragiozis", "touch 0 Began 1284 324", "frame", "touch 0 Moved 1284 540", "frame");
+        At("Karagiozis right up", 3, 0);
+        Assert.Equal(0, Active("Karagiozis right up").eulerAngles.z, 2);
     }
 
     [Theory]

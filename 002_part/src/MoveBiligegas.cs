@@ -89,14 +89,17 @@ public class MoveBiligegas : MonoBehaviour {
 						Vector3 tmp_pos;
 						Vector2 pos = touch.position;
 						// Dragging into the outer 10% on either side hides both facings and resets
-						// the parent's flags, so the next tap places the figure again. The
-						// position still updates this frame.
+						// the parent's flags, so the next tap places the figure again.
 						if(pos.x<Screen.width*0.1f||touch.position.x>Screen.width*0.9f)
 						{
 							this.FigureLeft.SetActive(false);
 							this.FigureRight.SetActive(false);
 							this.vanishFigure.setActive=false;
 							this.vanishFigure.isVisible=false;
+							// The hidden figure sees no Ended, so the drag ends here.
+							isMoving=false;
+							this.MoveTouchId=-1;
+							break;
 						}
 						
 						tmp_pos=Camera.main.ScreenToWorldPoint(touch.position);

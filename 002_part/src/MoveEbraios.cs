@@ -108,6 +108,10 @@ public class MoveEbraios : MonoBehaviour
                                 FigureRight.SetActive(false);
                                 vanishFigure.setActive = false;
                                 vanishFigure.isVisible = false;
+                                // The hidden figure sees no Ended, so the drag ends here.
+                                isMoving = false;
+                                MoveTouchId = -1;
+                                break;
                             }
                             Vector3 touchDeltaPosition = Camera.main.ScreenToWorldPoint(touch.position);
                             // The figure's own z is kept, because ScreenToWorldPoint returns the

@@ -101,6 +101,10 @@ public class MoveKaragiozi : MonoBehaviour
                                 KaragiozisRight.SetActive(false);
                                 vanishFigure.setActive = false;
                                 vanishFigure.isVisible = false;
+                                // The hidden figure sees no Ended, so the drag ends here.
+                                isMoving = false;
+                                MoveTouchId = -1;
+                                break;
                             }
                             Vector3 touchDeltaPosition = Camera.main.ScreenToWorldPoint(touch.position);
                             // The figure's own depth is kept, because the converted point carries

@@ -83,6 +83,10 @@ public class MoveMirigkikos : MonoBehaviour {
 							FigureRight.SetActive(false);
 							vanishFigure.setActive = false;
 							vanishFigure.isVisible = false;
+							// The hidden figure sees no Ended, so the drag ends here.
+							isMoving = false;
+							MoveTouchId = -1;
+							break;
 						}	
 						target = Camera.main.ScreenToWorldPoint(t.position);
 						// Keeps the puppet's own depth rather than the camera-derived z.

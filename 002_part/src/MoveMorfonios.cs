@@ -80,6 +80,10 @@ public class MoveMorfonios : MonoBehaviour {
 							FigureRight.SetActive(false);
 							vanishFigure.setActive = false;
 							vanishFigure.isVisible = false;
+							// The hidden figure sees no Ended, so the drag ends here.
+							isMoving = false;
+							MoveTouchId = -1;
+							break;
 						}
 						target = Camera.main.ScreenToWorldPoint(t.position);
 						// Keeps the puppet on its own z plane.

@@ -79,6 +79,10 @@ public class MoveMparmpaGiorgos : MonoBehaviour {
 							FigureRight.SetActive(false);
 							vanishFigure.setActive = false;
 							vanishFigure.isVisible = false;
+							// The hidden figure sees no Ended, so the drag ends here.
+							isMoving = false;
+							MoveTouchId = -1;
+							break;
 						}
 						target = Camera.main.ScreenToWorldPoint(t.position);
 						// The z value is copied from the puppet so the drag never changes its

@@ -77,6 +77,10 @@ public class MoveMpei : MonoBehaviour {
 							FigureRight.SetActive(false);
 							vanishFigure.setActive = false;
 							vanishFigure.isVisible = false;
+							// The hidden figure sees no Ended, so the drag ends here.
+							isMoving = false;
+							MoveTouchId = -1;
+							break;
 						}
 						target = Camera.main.ScreenToWorldPoint(t.position);
 						// The puppet's z is kept so that the camera's depth is not used.

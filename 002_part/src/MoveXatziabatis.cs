@@ -95,6 +95,10 @@ public class MoveXatziabatis : MonoBehaviour
                                 // figure again on a later tap.
                                 vanishFigure.setActive = false;
                                 vanishFigure.isVisible = false;
+                                // The hidden figure sees no Ended, so the drag ends here.
+                                isMoving = false;
+                                MoveTouchId = -1;
+                                break;
                             }
                             Vector3 vector = Camera.main.ScreenToWorldPoint(touch.position);
                             // The z value is kept so that only the figure's x and y follow the
