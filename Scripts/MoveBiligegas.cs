@@ -31,7 +31,6 @@ public class MoveBiligegas : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	// The placer, once named MusicAndRotateBiligegas, is MusicAndKopritis for every figure.
 	MusicAndKopritis vanishFigure;
 
 

@@ -22,7 +22,6 @@ public class MoveEbraios : MonoBehaviour
     private MoveWaist1 movewaist; // reference to the waist's motion script
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    // The placer, once named MusicAndRotateEbraios, is MusicAndKopritis for every figure.
     private MusicAndKopritis vanishFigure;
 
     /// <summary>

@@ -21,7 +21,6 @@ public class MoveKolitiri : MonoBehaviour
     private MoveWaist1 movewaist; // reference to the waist's motion script
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    // The placer, once named MusicAndrotateKolitiri, is MusicAndKopritis for every figure.
     private MusicAndKopritis vanishFigure;
 
     /// <summary>

@@ -27,7 +27,6 @@ public class MoveMirigkikos : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	// The placer, once named MusicAndRotateMirigkikos, is MusicAndKopritis for every figure.
 	private MusicAndKopritis vanishFigure;
 
 	void Start(){

@@ -19,7 +19,6 @@ public class MoveMorfonios : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	// The placer, once named MusicAndRotateMorfonios1, is MusicAndKopritis for every figure.
 	private MusicAndKopritis vanishFigure;
 
 	/// <summary>

@@ -23,7 +23,6 @@ public class MoveMparmpaGiorgos : MonoBehaviour {
 	public GameObject FigureLeft;
 	public GameObject FigureRight;
 
-	// The placer, once named MusicAndrotateMparmpaGiorgos, is MusicAndKopritis for every figure.
 	private MusicAndKopritis vanishFigure;
 
 	void Start(){

@@ -19,7 +19,6 @@ public class MovePasas : MonoBehaviour
     private HingeJoint2D waistHingeJoint2D;
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    // The placer, once named MusicAndrotatePassas, is MusicAndKopritis for every figure.
     private MusicAndKopritis vanishFigure;
     private MoveWaist1 movewaist;
     /// <summary>

@@ -18,7 +18,6 @@ public class MoveXanoumisa : MonoBehaviour
     private HingeJoint2D waistHingeJoint2D;
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    // The placer, once named MusicAndRotateXanoumisa, is MusicAndKopritis for every figure.
     private MusicAndKopritis vanishFigure;
     private MoveWaist1 movewaist;
     /// <summary>

@@ -19,7 +19,6 @@ public class MoveXatziabatis : MonoBehaviour
     private MoveWaist1 movewaist;
     public GameObject FigureLeft;
     public GameObject FigureRight;
-    // The placer, once named MusicAndRotateXatziabatis, is MusicAndKopritis for every figure.
     private MusicAndKopritis vanishFigure;
     /// <summary>
     /// -1 means no finger holds this role; Ended and Canceled set it back to -1.
