@@ -64,23 +64,21 @@ public class MoveAndRotateMpei : MonoBehaviour {
 				
 				
 				Touch touch = Input.GetTouch (i);
-				TouchPhase phase = touch.phase;
-				switch (phase) {
+				switch (touch.phase) {
 				case TouchPhase.Began:
-					RaycastHit2D hit2D = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
+					RaycastHit2D hit2D = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
 
 					Vector3   touchPoint= Camera.main.ScreenToWorldPoint (touch.position);
 					// Placement happens only when the tap misses the body layer and the figure is
 					// not yet shown.
 					if(!hit2D&&!isVisible)
 					{
-						Vector2 pos = touch.position;
 
 
 
 						// Taps in the top 10% are ignored. The return also skips any remaining
 						// touches this frame.
-						if(pos.y>Screen.height*0.9f)
+						if(touch.position.y>Screen.height*0.9f)
 						{
 							return;
 						}

@@ -52,10 +52,9 @@ public class MoveBiligegas : MonoBehaviour {
 				
 				
 				Touch touch = Input.GetTouch (i);
-				TouchPhase phase = touch.phase;
-				switch (phase) {
+				switch (touch.phase) {
 				case TouchPhase.Began:
-					RaycastHit2D hit2D = Physics2D.Raycast((Vector2)Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
+					RaycastHit2D hit2D = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(touch.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
 
 					// Touching a part tagged Biligegas_up selects this character on the music
 					// button. A second finger while moving frees the waist hinge, so rotating is
@@ -86,10 +85,9 @@ public class MoveBiligegas : MonoBehaviour {
 					if(this.MoveTouchId==touch.fingerId)
 					{
 						Vector3 tmp_pos;
-						Vector2 pos = touch.position;
 						// Dragging into the outer 10% on either side hides both facings and resets
 						// the parent's flags, so the next tap places the figure again.
-						if(pos.x<Screen.width*0.1f||touch.position.x>Screen.width*0.9f)
+						if(touch.position.x<Screen.width*0.1f||touch.position.x>Screen.width*0.9f)
 						{
 							this.FigureLeft.SetActive(false);
 							this.FigureRight.SetActive(false);

@@ -112,11 +112,11 @@ public class MoveEbraios : MonoBehaviour
                                 MoveTouchId = -1;
                                 break;
                             }
-                            Vector3 touchDeltaPosition = Camera.main.ScreenToWorldPoint(touch.position);
+                            Vector3 touchPosition = Camera.main.ScreenToWorldPoint(touch.position);
                             // The figure's own z is kept, because ScreenToWorldPoint returns the
                             // camera's depth.
-                            touchDeltaPosition.z = transform.position.z;
-                            transform.position = touchDeltaPosition;
+                            touchPosition.z = transform.position.z;
+                            transform.position = touchPosition;
                             isMoving = true;
                         }
                         if (RotateTouchId == touch.fingerId)

@@ -106,11 +106,11 @@ public class MoveKopritis : MonoBehaviour
                                 MoveTouchId = -1;
                                 break;
                             }
-                            Vector3 touchDeltaPosition = Camera.main.ScreenToWorldPoint(touch.position);
+                            Vector3 touchPosition = Camera.main.ScreenToWorldPoint(touch.position);
                             // The figure's depth is kept, because the converted point has the
                             // camera's z.
-                            touchDeltaPosition.z = transform.position.z;
-                            transform.position = touchDeltaPosition;
+                            touchPosition.z = transform.position.z;
+                            transform.position = touchPosition;
                             isMoving = true;
                         }
                         if (RotateTouchId == touch.fingerId)

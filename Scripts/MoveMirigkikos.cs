@@ -51,7 +51,7 @@ public class MoveMirigkikos : MonoBehaviour {
 					// Only the upper-body collider tagged for this puppet starts a drag. Every
 					// hit, even a second finger, also sets the music button's face and active
 					// figure.
-					if (hit != false && hit.transform.tag == "Mirigkikos_up") {
+					if (hit && hit.transform.tag == "Mirigkikos_up") {
 						btnMusicPlay.GetComponent<CurrentFace> ().SetCurrentFace (figureFace);
 						btnMusicPlay.GetComponent<CurrentFace> ().SetMirigkokosActive ();
 						// isMoving tells the first finger apart from the second.

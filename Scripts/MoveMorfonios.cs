@@ -47,7 +47,7 @@ public class MoveMorfonios : MonoBehaviour {
 					// A zero-length ray works as a point test. Only the collider tagged
 					// Morfonios_up reacts, and any hit makes this puppet the music button's active
 					// face.
-					if (hit != false && hit.transform.tag == "Morfonios_up") {
+					if (hit && hit.transform.tag == "Morfonios_up") {
 						btnMusicPlay.GetComponent<CurrentFace> ().SetCurrentFace (figureFace);
 						btnMusicPlay.GetComponent<CurrentFace> ().SetMorfoniosActive ();
 						// The first finger becomes the mover. Any finger that lands after it,

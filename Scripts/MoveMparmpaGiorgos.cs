@@ -46,7 +46,7 @@ public class MoveMparmpaGiorgos : MonoBehaviour {
 					// The test is a point test through a zero-length ray. Only the collider tagged
 					// MparmpaGiorgos_up responds, and every hit updates the music button's face
 					// and active figure.
-					if (hit != false && hit.transform.tag == "MparmpaGiorgos_up") {
+					if (hit && hit.transform.tag == "MparmpaGiorgos_up") {
 						btnMusicPlay.GetComponent<CurrentFace> ().SetCurrentFace (figureFace);
 						btnMusicPlay.GetComponent<CurrentFace> ().SetMparmpaGiorgosActive ();
 						// While a move finger is held, any new touch on the puppet becomes the

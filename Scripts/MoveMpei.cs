@@ -44,7 +44,7 @@ public class MoveMpei : MonoBehaviour {
 					// A zero-length ray makes a point test under the finger. Only the collider
 					// tagged Mpeis_up starts an interaction.
 					RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(t.position), Vector2.zero, Mathf.Infinity, 1 << LayerMask.NameToLayer("karagiozi_body"));
-					if (hit != false && hit.transform.tag == "Mpeis_up") {
+					if (hit && hit.transform.tag == "Mpeis_up") {
 						btnMusicPlay.GetComponent<CurrentFace> ().SetCurrentFace (figureFace);
 						// Every touch on the puppet makes it the music button's active figure,
 						// whether that touch drags or tilts.

@@ -112,21 +112,20 @@ public class MovePasas : MonoBehaviour
                         }
                         if (RotateTouchId == touch.fingerId)
                         {
-                            Transform tran;
-                            tran = transform.parent;
+                            Transform parent = transform.parent;
                             // The parent's tag decides the way of the tilt: +45 degrees for the
                             // left-facing figure and -45 for the right-facing one.
-                            if (tran.tag == "Pasas_left")
+                            if (parent.tag == "Pasas_left")
                             {
-                                Quaternion target = Quaternion.Euler(0, 0, 45);
+                                Quaternion toRotation = Quaternion.Euler(0, 0, 45);
                                 // A Slerp factor of 1 returns the target, so the figure snaps to
                                 // the tilt at once rather than easing into it.
-                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                             }
-                            else if (tran.tag == "Pasas_right")
+                            else if (parent.tag == "Pasas_right")
                             {
-                                Quaternion target = Quaternion.Euler(0, 0, -45);
-                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                Quaternion toRotation = Quaternion.Euler(0, 0, -45);
+                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                             }
 
                         }
@@ -140,17 +139,16 @@ public class MovePasas : MonoBehaviour
                         {
                             if (isRotating)
                             {
-                                Transform tran;
-                                tran = transform.parent;
-                                if (tran.tag == "Pasas_left")
+                                Transform parent = transform.parent;
+                                if (parent.tag == "Pasas_left")
                                 {
-                                    Quaternion target = Quaternion.Euler(0, 0, 45);
-                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                    Quaternion toRotation = Quaternion.Euler(0, 0, 45);
+                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                                 }
-                                else if (tran.tag == "Pasas_right")
+                                else if (parent.tag == "Pasas_right")
                                 {
-                                    Quaternion target = Quaternion.Euler(0, 0, -45);
-                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                    Quaternion toRotation = Quaternion.Euler(0, 0, -45);
+                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                                 }
                             }
                         }

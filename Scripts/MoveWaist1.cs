@@ -91,10 +91,10 @@ public class MoveWaist1 : MonoBehaviour
                             isBendOver = true;
                             isRestorePosition = false;
                             moveKaragiozi.rb.isKinematic = false;
-                            Quaternion target = Quaternion.Euler(0, 0, -45);
+                            Quaternion toRotation = Quaternion.Euler(0, 0, -45);
                             // The rotation goes from the waist's rotation to -45 degrees with
                             // factor 1, which gives the target at once, a fixed forward bend.
-                            KaragiozisUpBody.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                            KaragiozisUpBody.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                             // The body and waist are pinned back to their saved positions every
                             // frame so the physics bodies do not drift during the bend.
                             KaragiozisUpBody.transform.position = KaragiozisUpBodyPosition;

@@ -108,23 +108,20 @@ public class MoveXatziabatis : MonoBehaviour
                         }
                         if (RotateTouchId == touch.fingerId)
                         {
-                            // This local hides the component's transform inside the block, so
-                            // this.transform is still needed to reach the figure itself.
-                            Transform transform;
-                            transform = this.transform.parent;
+                            Transform parent = transform.parent;
                             // The parent's tag chooses +45 degrees for the left-facing figure and
                             // -45 for the right-facing one.
-                            if (transform.tag == "Xatziabatis_left")
+                            if (parent.tag == "Xatziabatis_left")
                             {
-                                Quaternion target = Quaternion.Euler(0, 0, 45);
+                                Quaternion toRotation = Quaternion.Euler(0, 0, 45);
                                 // A Slerp factor of 1 returns the target, so the tilt is applied
                                 // at once.
-                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                             }
-                            else if (transform.tag == "Xatziabatis_right")
+                            else if (parent.tag == "Xatziabatis_right")
                             {
-                                Quaternion target = Quaternion.Euler(0, 0, -45);
-                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                Quaternion toRotation = Quaternion.Euler(0, 0, -45);
+                                this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                             }
                         }
                         break;
@@ -135,17 +132,16 @@ public class MoveXatziabatis : MonoBehaviour
                         {
                             if (isRotating)
                             {
-                                Transform transform;
-                                transform = this.transform.parent;
-                                if (transform.tag == "Xatziabatis_left")
+                                Transform parent = transform.parent;
+                                if (parent.tag == "Xatziabatis_left")
                                 {
-                                    Quaternion target = Quaternion.Euler(0, 0, 45);
-                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                    Quaternion toRotation = Quaternion.Euler(0, 0, 45);
+                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                                 }
-                                else if (transform.tag == "Xatziabatis_right")
+                                else if (parent.tag == "Xatziabatis_right")
                                 {
-                                    Quaternion target = Quaternion.Euler(0, 0, -45);
-                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, target, 1);
+                                    Quaternion toRotation = Quaternion.Euler(0, 0, -45);
+                                    this.transform.rotation = Quaternion.Slerp(this.transform.rotation, toRotation, 1);
                                 }
                             }
                         }

@@ -128,8 +128,7 @@ public class controlHand : MonoBehaviour
         // The hand is placed here on every frame without a drag, so it returns at once rather than
         // easing back.
         if (!isMoving) {
-            Vector3 target = KaragiozisUpBody.position - offsetVector;
-            transform.position = target;
+            transform.position = KaragiozisUpBody.position - offsetVector;
 
         }
     }

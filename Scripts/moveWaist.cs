@@ -92,8 +92,7 @@ public class moveWaist : MonoBehaviour
                         {
 
                             Vector3 touchPos = Camera.main.ScreenToWorldPoint(touch.position);
-                            Vector3 temp = transform.position;
-                            touchPos.z = temp.z;
+                            touchPos.z = transform.position.z;
                             // Keeping the current height limits the drag to sideways. With the 0.5
                             // clamp the waist moves at most half a unit from its start; a touch 2
                             // units to the right moves it 0.5 to the right.
@@ -162,8 +161,7 @@ public class moveWaist : MonoBehaviour
         {
             // When idle, the waist follows the upper body at its starting offset, which puts it
             // back under the body right after a reset.
-            Vector3 targetPos = KaragiozisUpBody.transform.position - offsetVector;
-            transform.position = targetPos;
+            transform.position = KaragiozisUpBody.transform.position - offsetVector;
         }
 
      
