@@ -8,9 +8,9 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The jobs, driven through the stage example's own scene and commands. At 1920 × 1080 one world
-/// unit is 108 pixels and the screen's centre is the world's origin: (420, 324) is (-5, -2),
-/// (1500, 756) is (5, 2) and (744, 540) is (-2, 0).
+/// What the game does, driven through the stage example's own scene and commands. At 1920 × 1080
+/// one world unit is 108 pixels and the screen's centre is the world's origin: (420, 324) is
+/// (-5, -2), (1500, 756) is (5, 2) and (744, 540) is (-2, 0).
 /// </summary>
 public class StageTests
 {
